@@ -32,7 +32,7 @@ namespace Zenvivel
                         if (process.Id != current.Id)
                         {
                             // извлечь главное окно из сворачивания
-                            Win32Native.ShowWindow(process.MainWindowHandle, (int)ShowWindowCommands.SW_SHOW);
+                            Win32Native.ShowWindow(process.MainWindowHandle, (int)ShowWindowCommands.SW_RESTORE);
 
                             // перенести главное окно нужного процесса на передний план
                             Win32Native.SetForegroundWindow(process.MainWindowHandle);

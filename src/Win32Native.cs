@@ -15,6 +15,6 @@ namespace Zenvivel
 
     enum ShowWindowCommands
     {
-        SW_SHOW = 5
+        SW_RESTORE = 9
     }
 }
