@@ -1,4 +1,3 @@
-using Zenvivel;
 using System;
 using System.Diagnostics;
 using System.Threading;
